@@ -119,7 +119,7 @@ public class JobTests : SceneTest
         GameObject door = MakeDoor(0, Body("Small Rectangle", 1, 0, isTrigger: true).transform);
         Engine.Run(2);
         Assert.DoesNotContain(door, Engine.objects);
-        Assert.Empty(Engine.objects.Where(o => o.name == "Doorknob"));
+        Assert.DoesNotContain(Engine.objects, o => o.name == "Doorknob");
     }
 
     [Fact]
