@@ -60,6 +60,10 @@ public class JobTests : SceneTest
         Engine.Run(25);
         Assert.False(arm.GetComponent<CircleCollider2D>().enabled);
         Assert.Equal(projectArm.disabledColor, arm.GetComponent<SpriteRenderer>().color);
+        // Flicking again while the arm is out leaves it there
+        Sling(-1, 0, 1);
+        Assert.Equal(new Vector3(-5, -1, 0), arm.position);
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     [Fact]

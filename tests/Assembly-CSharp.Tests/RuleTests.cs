@@ -52,13 +52,14 @@ public class RuleTests : SceneTest
     }
 
     [Fact]
-    public void CountdownStopsOnceGameOverShows()
+    public void CountdownStopsOnceGameOverShowsInItsLastSecond()
     {
         LoadGameScene();
-        Engine.Run(1);
+        Engine.Run(1475);
         Find("GameOverScreen").SetActive(true);
-        Engine.Run(200);
-        Assert.Equal("29", Find<Text>("Timer").text);
+        Engine.Run(100);
+        Assert.Equal("1", Find<Text>("Timer").text);
+        Assert.False(Find("VictoryScreen").activeSelf);
     }
 
     [Fact]

@@ -87,7 +87,7 @@ public class ProjectArmOnRelease : MonoBehaviour
             }
         }
 
-        if (input.magnitude > 0.5f) // Check if the joystick is mostly extended
+        if (input.magnitude > 0.5f && !isExtended) // Check if the joystick is mostly extended and the arm is back
         {
             isCharging = true;
             chargeDirection = -input.normalized; // Calculate charge direction

@@ -47,6 +47,13 @@ public class CountdownTimer : MonoBehaviour
         while (timerRunning && currentTime > 0)
         {
             yield return new WaitForSeconds(1f);
+
+            // Stop here if the timer was stopped while waiting
+            if (!timerRunning)
+            {
+                yield break;
+            }
+
             currentTime -= 1f;
             UpdateTimerText();
 
