@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using System.Collections; // Added for using coroutines
+using System.Collections; // Required for coroutines
 
 public class ArmCollision : MonoBehaviour
 {

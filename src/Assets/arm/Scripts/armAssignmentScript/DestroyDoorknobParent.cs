@@ -15,7 +15,7 @@ public class DestroyDoorknobParent : MonoBehaviour
         {
             Debug.Log("Player Arm Collision Detected");
 
-            // Check if the parent object has the correct tag
+            // Check if this object has the doorknob tag
             if (transform.CompareTag(doorknobTag))
             {
                 Debug.Log("Doorknob Tag Match");

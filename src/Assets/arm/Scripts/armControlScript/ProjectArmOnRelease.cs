@@ -57,7 +57,7 @@ public class ProjectArmOnRelease : MonoBehaviour
             return; // Exit if the SpriteRenderer is not found
         }
 
-        // Store the original color BEFORE doing anything else
+        // Store the original color
         originalColor = spriteRenderer.color;
     }
 

@@ -6,10 +6,10 @@ public class BulletDestroyer : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        // Check if the collider that ENTERED the trigger is the zone that was struck
+        // Check if the collider that entered the trigger is the destroy zone
         if (other.CompareTag(zoneTag))
         {
-            Destroy(gameObject); // Destroy THIS bullet, not any arbitrary game object
+            Destroy(gameObject); // Destroy this bullet
         }
     }
 }

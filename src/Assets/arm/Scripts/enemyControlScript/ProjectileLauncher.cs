@@ -5,7 +5,7 @@ public class ProjectileLauncher : MonoBehaviour
     public GameObject projectilePrefab; // Projectile prefab
     public float projectileSpeed = 10f; // Speed of the projectile
     public float fireRate = 1f; // Projectiles per second
-    private float nextFireTime = 0f; // Time until the next projectile is fired
+    private float nextFireTime = 0f; // Time when the next projectile is fired
 
     void Update()
     {

@@ -22,7 +22,7 @@ public class RectangleMovement : MonoBehaviour
             startPosition + new Vector3(rectangleWidth, 0, 0),  // Move right
             startPosition + new Vector3(rectangleWidth, rectangleHeight, 0),  // Move up
             startPosition + new Vector3(0, rectangleHeight, 0),  // Move left
-            startPosition  // Move back to the start positio
+            startPosition  // Move back to the start position
         };
 
         StartCoroutine(MoveInRectangle());
